@@ -78,6 +78,7 @@ namespace LoggingTools.Register
         /// </summary>
         public void InitDisplay(String message)
         {
+            this.RegisterText.Text = message;
         }
 
         public static bool VerifyConnectionInternetAccess()
