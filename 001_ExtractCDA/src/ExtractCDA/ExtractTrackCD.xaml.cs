@@ -54,7 +54,7 @@ namespace ExtractCDA
             IntPtr hwndCallback);
         private CDAInfo cda = new CDAInfo();
         private TrackInfo[] tis;
-        private List<TrackInfo> trackSelected;
+        private List<TrackInfo> trackSelected = new List<TrackInfo>();
 
         ExtractAudioTrack eat = new ExtractAudioTrack();
         private IMainViewModel mainViewModel;
@@ -177,6 +177,8 @@ namespace ExtractCDA
         /// </summary>
         private void buttonExtractOne_Click(object sender, EventArgs e)
         {
+            if (tis == null) return;
+            eat.Progression -= new ExtractTrackEventHandler(ExtractAudioTrack_OnProgression);
             eat.Progression += new ExtractTrackEventHandler(ExtractAudioTrack_OnProgression);
             eat.ExtractOneTrack(
                 tis[(int)this.numericUpDownTrack.Value],
@@ -184,12 +186,13 @@ namespace ExtractCDA
                 Path.Combine(this.textBoxOuputDir.Text, tis[(int)this.numericUpDownTrack.Value].Name + ".wav"));
         }
         /// <summary>
-        /// Extracts the tracks in trackSelected, which the grid selection fills. A row must have
-        /// been selected first.
+        /// Extracts the tracks in trackSelected, which the grid selection fills. Until a row is
+        /// selected, it is empty and nothing is extracted.
         /// </summary>
         private void buttonExtract_Click(object sender, EventArgs e)
         {
 
+            eat.Progression -= new ExtractTrackEventHandler(ExtractAudioTrack_OnProgression);
             eat.Progression += new ExtractTrackEventHandler(ExtractAudioTrack_OnProgression);
             eat.ExtrackTracks(trackSelected.ToArray(),
                 ComboBoxDrive.SelectedItem.ToString().Substring(0, 2),
@@ -232,8 +235,8 @@ namespace ExtractCDA
             if (result == System.Windows.Forms.DialogResult.OK)
             {
                 this.textBoxOuputDir.Text = folderBrowserDlg.SelectedPath;
-                folderBrowserDlg.Dispose();
             }
+            folderBrowserDlg.Dispose();
         }
         private void ListViewPiste_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -258,7 +261,7 @@ namespace ExtractCDA
         private void ListViewPiste_SelectedCellsChanged(object sender, SelectedCellsChangedEventArgs e)
         {
             DataGrid dg = sender as System.Windows.Controls.DataGrid;
-            if (!(dg.SelectedItem is DataItem item)) return;
+            if (!(dg.SelectedItem is DataItem item) || this.tis == null) return;
             this.trackSelected = new List<TrackInfo>(){
             this.tis.FirstOrDefault(ti => ti.TrackNumber.ToString().Equals(item.TrackNumber))
             };

@@ -83,12 +83,12 @@ namespace LoggingTools.Logger
             messageDialogView.Opacity = 1;
             messageDialogView.AllowsTransparency = true;
             
-            messageDialogView.ShowDialog();
-
             if (!isNotBlocked)
             {
                 messageDialogView.Closing += MessageLogger_Closing;
             }
+
+            messageDialogView.ShowDialog();
         }
 
         private static void MessageLogger_Closing(object sender, CancelEventArgs e)

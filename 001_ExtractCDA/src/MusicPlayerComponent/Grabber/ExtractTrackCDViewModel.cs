@@ -48,15 +48,15 @@ namespace MusicPlayerComponent.Grabber
 
         public bool IsInitColorPostIt { get; set; }
         /// <summary>
-        /// Returns the stored colour when random mode is off or after the first pick. Until
-        /// something is stored, this is the default Color, which has zero alpha.
+        /// Returns the colour shared on the main view model. When random mode is on, the first
+        /// read picks it and stores it there.
         /// </summary>
         public System.Windows.Media.Color ColorExtractCd
         {
             get
             {
 
-                var color = this.mainViewModel.RandomColor;
+                this.colorExtractCd = this.mainViewModel.RandomColor;
                 if (IsInitColorPostIt && IsRandomColor)
                 {
                     Type myClassType = typeof(System.Drawing.Color);
@@ -100,7 +100,7 @@ namespace MusicPlayerComponent.Grabber
             
             set
             {
-                colorExtractCd = value;
+                colorExtractCd = this.mainViewModel.RandomColor = value;
                 this.RaisePropertyChanged("ColorExtractCd");
             }
         }
