@@ -69,14 +69,14 @@ namespace ExtractCDA
         {
             InitializeComponent();
             this.mainViewModel = mainViewModel;
-            Form1_Load();
+            ExtractTrackCD_Load();
         }
 
         /// <summary>
         /// Lists only CD-ROM drives by root name, for example "D:\", and selects the first one. The
         /// DataContext is then a fresh view model, which builds the colour palette.
         /// </summary>
-        private void Form1_Load()
+        private void ExtractTrackCD_Load()
         {
             foreach (DriveInfo drive in System.IO.DriveInfo.GetDrives())
             {
@@ -98,7 +98,7 @@ namespace ExtractCDA
         {
 
             ExtractTrackCDViewModel Ctx = this.DataContext as ExtractTrackCDViewModel;
-            Ctx.ColorBackgound = (sender as Button).Background as SolidColorBrush;
+            Ctx.ColorBackground = (sender as Button).Background as SolidColorBrush;
             GradientStopX0.Color = ((sender as Button).Background as SolidColorBrush).Color;
             GradientStopX1.Color = ((sender as Button).Background as SolidColorBrush).Color;
             GradientStopX2.Color = ((sender as Button).Background as SolidColorBrush).Color;
@@ -122,18 +122,16 @@ namespace ExtractCDA
 
             foreach (TrackInfo ti in tis)
             {
-                // RedBookStartTrackMinute receives the start time and RedBookStartTrackSecond
-                // receives the track length, both as mm:ss. A length of 4 min 5 s shows as
-                // "04:05".
+                // Both times show as mm:ss. A length of 4 min 5 s shows as "04:05".
                 DataItem dataItem = new DataItem()
                 {
                     TrackNumber = ti.TrackNumber.ToString(),
-                    TrackInfo = ti.Name,
-                    RedBookStartTrackMinute = string.Format("{0}:{1}",
+                    TrackName = ti.Name,
+                    RedBookStartTrack = string.Format("{0}:{1}",
                             ti.RedBookStartTrack.Minutes.ToString("00"),
                             ti.RedBookStartTrack.Seconds.ToString("00")),
 
-                    RedBookStartTrackSecond = string.Format("{0}:{1}",
+                    RedBookTrackLength = string.Format("{0}:{1}",
                         ti.RedBookTrackLength.Minutes.ToString("00"),
                         ti.RedBookTrackLength.Seconds.ToString("00")),
 
@@ -183,7 +181,7 @@ namespace ExtractCDA
             eat.ExtractOneTrack(
                 tis[(int)this.numericUpDownTrack.Value],
                 ComboBoxDrive.SelectedItem.ToString().Substring(0, 2),
-                Path.Combine(this.textBoxOuputDir.Text, tis[(int)this.numericUpDownTrack.Value].Name + ".wav"));
+                Path.Combine(this.textBoxOutputDir.Text, tis[(int)this.numericUpDownTrack.Value].Name + ".wav"));
         }
         /// <summary>
         /// Extracts the tracks in trackSelected, which the grid selection fills. Until a row is
@@ -194,9 +192,9 @@ namespace ExtractCDA
 
             eat.Progression -= new ExtractTrackEventHandler(ExtractAudioTrack_OnProgression);
             eat.Progression += new ExtractTrackEventHandler(ExtractAudioTrack_OnProgression);
-            eat.ExtrackTracks(trackSelected.ToArray(),
+            eat.ExtractTracks(trackSelected.ToArray(),
                 ComboBoxDrive.SelectedItem.ToString().Substring(0, 2),
-                this.textBoxOuputDir.Text);
+                this.textBoxOutputDir.Text);
         }
         private void ExtractAudioTrack_OnProgression(ExtractTrackEventArgs e)
         {
@@ -217,16 +215,16 @@ namespace ExtractCDA
                 this.labelProgress.Text = string.Format("Position: {0}/{1}", value.CurrentPosition, value.EndPosition);
                 this.labelPrgNumTrack.Text = string.Format("Piste: {0}/{1}", value.TrackNumber, value.TotalTracks);
                 this.labelTrackName.Text = "Piste:" + value.TrackName;
-                this.labelOuput.Text = "Fichier Wav sortie: " + value.OutputTrack;
+                this.labelOutput.Text = "Fichier Wav sortie: " + value.OutputTrack;
                 this.progressBarPosition.Maximum = value.EndPosition;
                 this.progressBarPosition.Value = value.CurrentPosition;
             }), DispatcherPriority.Normal);
         }
 
         /// <summary>
-        /// The chosen folder goes into textBoxOuputDir, which both extract handlers read.
+        /// The chosen folder goes into textBoxOutputDir, which both extract handlers read.
         /// </summary>
-        private void linkLabel1_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
+        private void linkLabelOutputDir_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
             System.Windows.Forms.FolderBrowserDialog folderBrowserDlg = new System.Windows.Forms.FolderBrowserDialog();
             folderBrowserDlg.ShowNewFolderButton = true;
@@ -234,7 +232,7 @@ namespace ExtractCDA
             System.Windows.Forms.DialogResult result = folderBrowserDlg.ShowDialog();
             if (result == System.Windows.Forms.DialogResult.OK)
             {
-                this.textBoxOuputDir.Text = folderBrowserDlg.SelectedPath;
+                this.textBoxOutputDir.Text = folderBrowserDlg.SelectedPath;
             }
             folderBrowserDlg.Dispose();
         }

@@ -98,7 +98,7 @@ namespace Tests
             List<ExtractTrackEventArgs> progress = new List<ExtractTrackEventArgs>();
             extractor.Progression += progress.Add;
 
-            extractor.ExtrackTracks(tracks, this.drive, this.drive);
+            extractor.ExtractTracks(tracks, this.drive, this.drive);
 
             Assert.Equal(44 + 30 * 2352, new FileInfo(Path.Combine(this.drive, "Track01.wav")).Length);
             Assert.Equal(44 + 40 * 2352, new FileInfo(Path.Combine(this.drive, "Track02.wav")).Length);

@@ -6,9 +6,9 @@ namespace MusicPlayerComponent.Grabber
     public class DataItem
     {
         public string TrackNumber { get; set; }
-        public string TrackInfo { get; set; }
-        public string RedBookStartTrackMinute { get; set; }
-        public string RedBookStartTrackSecond { get; set; }
+        public string TrackName { get; set; }
+        public string RedBookStartTrack { get; set; }
+        public string RedBookTrackLength { get; set; }
         public string TrackSize { get; set; }
     }
 }

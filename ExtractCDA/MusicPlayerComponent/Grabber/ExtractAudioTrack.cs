@@ -32,7 +32,7 @@ namespace MusicPlayerComponent.Grabber
         /// Extracts each track into outputDir, as its name plus ".wav".
         /// </summary>
         /// <param name="drive">The drive, for example "D:".</param>
-        public void ExtrackTracks(TrackInfo[] tracks, string drive, string outputDir)
+        public void ExtractTracks(TrackInfo[] tracks, string drive, string outputDir)
         {
             for (int i = 0; i < tracks.Length; i++)
             {

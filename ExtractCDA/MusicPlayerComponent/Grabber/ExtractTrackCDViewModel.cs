@@ -19,7 +19,7 @@ namespace MusicPlayerComponent.Grabber
             this.mainViewModel = mainViewModel;
             // Arms a single random pick on the first read of ColorExtractCd when random mode is
             // on.
-            IsInitColorPostIt=true;
+            IsInitColorExtractCd=true;
             UpdateColors();
         }
         public List<DataItem> DataContextItem
@@ -46,7 +46,7 @@ namespace MusicPlayerComponent.Grabber
         /// </summary>
         private static Random randomColor = new Random();
 
-        public bool IsInitColorPostIt { get; set; }
+        public bool IsInitColorExtractCd { get; set; }
         /// <summary>
         /// Returns the colour shared on the main view model. When random mode is on, the first
         /// read picks it and stores it there.
@@ -57,7 +57,7 @@ namespace MusicPlayerComponent.Grabber
             {
 
                 this.colorExtractCd = this.mainViewModel.RandomColor;
-                if (IsInitColorPostIt && IsRandomColor)
+                if (IsInitColorExtractCd && IsRandomColor)
                 {
                     Type myClassType = typeof(System.Drawing.Color);
                     // The public static properties of System.Drawing.Color are its named colours.
@@ -91,7 +91,7 @@ namespace MusicPlayerComponent.Grabber
                     }
                     // Clearing the flag makes repeated binding reads return the same colour. The
                     // getter raises no change notification.
-                    IsInitColorPostIt = false;
+                    IsInitColorExtractCd = false;
 
                 }
                 return colorExtractCd;
@@ -104,13 +104,13 @@ namespace MusicPlayerComponent.Grabber
                 this.RaisePropertyChanged("ColorExtractCd");
             }
         }
-        public System.Windows.Media.SolidColorBrush ColorBackgound
+        public System.Windows.Media.SolidColorBrush ColorBackground
         {
-            get => colorBackgound;
+            get => colorBackground;
             set
             {
-                colorBackgound = value;
-                this.RaisePropertyChanged("ColorBackgound");
+                colorBackground = value;
+                this.RaisePropertyChanged("ColorBackground");
             }
         }
         /// <summary>
@@ -119,7 +119,7 @@ namespace MusicPlayerComponent.Grabber
         /// </summary>
         public void UpdateColors()
         {
-            ColorBackgound = new SolidColorBrush(System.Windows.Media.Colors.Coral);
+            ColorBackground = new SolidColorBrush(System.Windows.Media.Colors.Coral);
             PanelColors = new ObservableCollection<ExtractCDA.Panelcolor>();
 
             Type myClassType = typeof(System.Drawing.Color);
@@ -149,6 +149,6 @@ namespace MusicPlayerComponent.Grabber
         private ObservableCollection<ExtractCDA.Panelcolor> panelColors;
         private System.Windows.Media.Color colorExtractCd;
         private BusinessLogic.IMainViewModel mainViewModel;
-        private SolidColorBrush colorBackgound;
+        private SolidColorBrush colorBackground;
     }
 }
