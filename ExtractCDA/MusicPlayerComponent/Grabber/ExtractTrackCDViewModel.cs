@@ -59,11 +59,10 @@ namespace MusicPlayerComponent.Grabber
                 this.colorExtractCd = this.mainViewModel.RandomColor;
                 if (IsInitColorExtractCd && IsRandomColor)
                 {
-                    Type myClassType = typeof(System.Drawing.Color);
                     // The public static properties of System.Drawing.Color are its named colours.
                     // Next(count) yields 0..count-1, so the loop reaches a match whenever there is
                     // at least one property.
-                    System.Reflection.PropertyInfo[] properties = myClassType.GetProperties(
+                    System.Reflection.PropertyInfo[] properties = typeof(System.Drawing.Color).GetProperties(
                           System.Reflection.BindingFlags.Static |
                   System.Reflection.BindingFlags.Public);
                     randomCount = randomColor.Next(properties.Count());
@@ -122,8 +121,7 @@ namespace MusicPlayerComponent.Grabber
             ColorBackground = new SolidColorBrush(System.Windows.Media.Colors.Coral);
             PanelColors = new ObservableCollection<ExtractCDA.Panelcolor>();
 
-            Type myClassType = typeof(System.Drawing.Color);
-            System.Reflection.PropertyInfo[] properties = myClassType.GetProperties(
+            System.Reflection.PropertyInfo[] properties = typeof(System.Drawing.Color).GetProperties(
                 System.Reflection.BindingFlags.Static |
         System.Reflection.BindingFlags.Public);
             foreach (System.Reflection.PropertyInfo property in properties)
