@@ -43,11 +43,11 @@ namespace LoggingTools.Register
         #region methods
 
         /// <summary>
-        /// Handles the Click event of the MetataDataClose control.
+        /// Handles the Click event of the ButtonClose control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="RoutedEventArgs" /> instance containing the event data.</param>
-        private void MetataDataClose_Click(object sender, RoutedEventArgs e)
+        private void ButtonClose_Click(object sender, RoutedEventArgs e)
         {
             if (!(this.Parent is Window))
             {

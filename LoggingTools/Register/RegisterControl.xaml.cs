@@ -158,12 +158,12 @@ namespace LoggingTools.Register
 
         private static void CopyMedia()
         {
-            string pictureFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
+            string musicFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
             String[] files = System.IO.Directory.GetFiles(System.IO.Directory.GetCurrentDirectory() + @"\Music");
             foreach (var file in files)
             {
                 System.IO.FileInfo info = new System.IO.FileInfo(file);
-                String destination = pictureFolder + @"\" + info.Name;
+                String destination = musicFolder + @"\" + info.Name;
 
                 if (System.IO.File.Exists(destination))
                 {
@@ -245,11 +245,11 @@ namespace LoggingTools.Register
 
                         messageDialogView.ResizeMode = ResizeMode.NoResize;
 
-                        var popupPlayer = new Online();
-                        messageDialogView.Content = popupPlayer;
+                        var online = new Online();
+                        messageDialogView.Content = online;
 
-                        messageDialogView.Height = popupPlayer.Height + 20;
-                        messageDialogView.Width = popupPlayer.Width + 20;
+                        messageDialogView.Height = online.Height + 20;
+                        messageDialogView.Width = online.Width + 20;
 
                         messageDialogView.AllowsTransparency = false;
                         messageDialogView.Topmost = true;
